@@ -35,8 +35,7 @@ namespace taldavo
             // including null, "TEST" or an empty string, goes to production.
             if (bramka == "test")
             {
-                X509Certificate cert = new X509Certificate();
-                cert.Import(certyfikat);
+                X509Certificate cert = new X509Certificate(certyfikat);
                 try
                 {
                     mf.bramka.test.GateService srv = new mf.bramka.test.GateService();
@@ -95,8 +94,7 @@ namespace taldavo
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
             if (bramka == "test")
             {
-                X509Certificate cert = new X509Certificate();
-                cert.Import(certyfikat);
+                X509Certificate cert = new X509Certificate(certyfikat);
                 try
                 {
                     mf.bramka.test.GateService srv = new mf.bramka.test.GateService();
@@ -152,8 +150,7 @@ namespace taldavo
             System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls | System.Net.SecurityProtocolType.Tls11 | System.Net.SecurityProtocolType.Tls12;
             if (bramka == "test")
             {
-                X509Certificate cert = new X509Certificate();
-                cert.Import(certyfikat);
+                X509Certificate cert = new X509Certificate(certyfikat);
                 try
                 {
                     mf.bramka.test.GateService srv = new mf.bramka.test.GateService();
