@@ -158,7 +158,6 @@ namespace taldavo
                     req.refId = referencja;
                     mf.bramka.test.requestUPOResponse resp = new mf.bramka.test.requestUPOResponse();
                     resp = srv.requestUPO(req);
-                    mf.bramka.test.requestUPOResponse ona = new mf.bramka.test.requestUPOResponse();
                     xml1 = "";
                     if (resp.upo != null) {
                         xml1 = resp.upo.ToString();
@@ -196,7 +195,6 @@ namespace taldavo
                     req.refId = referencja;
                     mf.bramka.requestUPOResponse resp = new mf.bramka.requestUPOResponse();
                     resp = srv.requestUPO(req);
-                    mf.bramka.requestUPOResponse ona = new mf.bramka.requestUPOResponse();
                     xml1 = "";
                     if (resp.upo != null) {
                         xml1 = resp.upo.ToString();
