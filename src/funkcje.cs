@@ -40,13 +40,12 @@ namespace taldavo
                 {
                     mf.bramka.test.GateService srv = new mf.bramka.test.GateService();
                     mf.bramka.test.sendDocument req = new mf.bramka.test.sendDocument();
-                    mf.bramka.test.sendDocumentResponse resp = new mf.bramka.test.sendDocumentResponse();
                     // The xml argument must be the document already Base64-encoded. If it is not,
                     // FormatException is caught here and the method still returns the fragment
                     // with empty refid and status.
                     byte[] xml64 = Convert.FromBase64String(xml);
                     req.document = xml64;
-                    resp = srv.sendDocument(req);
+                    mf.bramka.test.sendDocumentResponse resp = srv.sendDocument(req);
                     refId = resp.refId;
                     status = resp.status.ToString();
 
@@ -66,10 +65,9 @@ namespace taldavo
                 {
                     mf.bramka.GateService srv = new mf.bramka.GateService();
                     mf.bramka.sendDocument req = new mf.bramka.sendDocument();
-                    mf.bramka.sendDocumentResponse resp = new mf.bramka.sendDocumentResponse();
                     byte[] xml64 = Convert.FromBase64String(xml);
                     req.document = xml64;
-                    resp = srv.sendDocument(req);
+                    mf.bramka.sendDocumentResponse resp = srv.sendDocument(req);
                     refId = resp.refId;
                     status = resp.status.ToString();
 
@@ -99,10 +97,9 @@ namespace taldavo
                 {
                     mf.bramka.test.GateService srv = new mf.bramka.test.GateService();
                     mf.bramka.test.sendUnsignDocument req = new mf.bramka.test.sendUnsignDocument();
-                    mf.bramka.test.sendUnsignDocumentResponse resp = new mf.bramka.test.sendUnsignDocumentResponse();
                     byte[] xml64 = Convert.FromBase64String(xml);
                     req.document = xml64;
-                    resp = srv.sendUnsignDocument(req);
+                    mf.bramka.test.sendUnsignDocumentResponse resp = srv.sendUnsignDocument(req);
                     refId = resp.refId;
                     status = resp.status.ToString();
 
@@ -119,10 +116,9 @@ namespace taldavo
                 {
                     mf.bramka.GateService srv = new mf.bramka.GateService();
                     mf.bramka.sendUnsignDocument req = new mf.bramka.sendUnsignDocument();
-                    mf.bramka.sendUnsignDocumentResponse resp = new mf.bramka.sendUnsignDocumentResponse();
                     byte[] xml64 = Convert.FromBase64String(xml);
                     req.document = xml64;
-                    resp = srv.sendUnsignDocument(req);
+                    mf.bramka.sendUnsignDocumentResponse resp = srv.sendUnsignDocument(req);
                     refId = resp.refId;
                     status = resp.status.ToString();
 
@@ -156,8 +152,7 @@ namespace taldavo
                     mf.bramka.test.GateService srv = new mf.bramka.test.GateService();
                     mf.bramka.test.requestUPO req = new mf.bramka.test.requestUPO();
                     req.refId = referencja;
-                    mf.bramka.test.requestUPOResponse resp = new mf.bramka.test.requestUPOResponse();
-                    resp = srv.requestUPO(req);
+                    mf.bramka.test.requestUPOResponse resp = srv.requestUPO(req);
                     xml1 = "";
                     if (resp.upo != null) {
                         xml1 = resp.upo.ToString();
@@ -193,8 +188,7 @@ namespace taldavo
                     mf.bramka.GateService srv = new mf.bramka.GateService();
                     mf.bramka.requestUPO req = new mf.bramka.requestUPO();
                     req.refId = referencja;
-                    mf.bramka.requestUPOResponse resp = new mf.bramka.requestUPOResponse();
-                    resp = srv.requestUPO(req);
+                    mf.bramka.requestUPOResponse resp = srv.requestUPO(req);
                     xml1 = "";
                     if (resp.upo != null) {
                         xml1 = resp.upo.ToString();
